@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Main_Menu : MonoBehaviour {
+	
+	public static bool iscomputer = false;
+}
