@@ -41,11 +41,9 @@ public class Token_Move : MonoBehaviour {
 	}
 	
 	public bool CanIMove( int drop, int p ){
-		if( pMode == (int)PieceMode.@base )
-			return drop == 6 && Game_Control.f[ sField ] != p;
-		if( pMode == (int)PieceMode.ingame )
-			return road + drop <= 43 && Game_Control.f[ FieldAt( road + drop ) ] != p;
-		return false;
+		if( pMode == (int)PieceMode.pack || (pMode == (int)PieceMode.@base ? drop != 6 : road + drop > 43) )
+			return false;
+		return Game_Control.f[ Target( drop ) ] != p;
 	}
 	
 	public bool CanCPUMove(){
