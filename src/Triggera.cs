@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 [Serializable]
@@ -14,6 +15,8 @@ public class Triggera : MonoBehaviour
     private static int P4Pass;
     private GameObject obj;
     private GameObject obj1;
+    // Each entering piece with the time its deActivate is due.
+    private List<KeyValuePair<float, GameObject>> arriving = new List<KeyValuePair<float, GameObject>>();
     public Moving_Dice Moving_DiceComponent;
     public GameObject Win1;
     public GameObject Win2;
@@ -70,8 +73,6 @@ public class Triggera : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider otherObj)
     {
-        // Only the latest entering object is kept, so a second entry within the delay makes
-        // deActivate hide that object instead.
         this.obj = otherObj.gameObject;
         print("collision " + this.obj);
         if (otherObj.tag == "P1")
@@ -79,6 +80,7 @@ public class Triggera : MonoBehaviour
             this.ob.SetActive(true);
             // For P1 the piece hides after 0.2 s, but the banner and dice reset wait 3 s.
             Invoke("deActivate", 0.2f);
+            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 0.2f, this.obj));
             Invoke("de", 3f);
             Triggera.P1Pass++;
             print("MOved");
@@ -86,6 +88,7 @@ public class Triggera : MonoBehaviour
         if (otherObj.tag == "P2")
         {
             Invoke("deActivate", 3f);
+            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 3f, this.obj));
             Triggera.P2Pass++;
             this.ob.SetActive(false);
             if (Triggera.P2Pass >= 4)
@@ -97,12 +100,14 @@ public class Triggera : MonoBehaviour
         {
             this.ob.SetActive(true);
 			Invoke("deActivate", 3f);
+            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 3f, this.obj));
             Invoke("de", 3f);
             Triggera.P3Pass++;
         }
         if (otherObj.tag == "P4")
         {
             Invoke("deActivate", 3f);
+            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 3f, this.obj));
             Triggera.P4Pass++;
             this.ob.SetActive(false);
             if (Triggera.P4Pass >= 4)
@@ -117,7 +122,13 @@ public class Triggera : MonoBehaviour
     /// </summary>
     private void deActivate()
     {
-        this.obj.gameObject.SetActive(false);
+        // Hides the piece due first, so a second entry within the delay waits for its own call.
+        int first = 0;
+        for (int i = 1; i < this.arriving.Count; i++)
+            if (this.arriving[i].Key < this.arriving[first].Key)
+                first = i;
+        this.arriving[first].Value.SetActive(false);
+        this.arriving.RemoveAt(first);
         Moving_DiceComponent.resetDiceMode();
         print("P1Pass" + Triggera.P1Pass);
         print("P3Pass" + Triggera.P3Pass);
