@@ -32,7 +32,6 @@ public class Cpu_Control : MonoBehaviour {
 	
 	public void Update(){
 		
-		bool X = true;
 		// Throws for a computer side (players entry 2) only in mode 4 with no winner, after
 		// counter passes throwDelay; isThrow blocks a second throw.
 		if (Game_Control.gameMode == 4 && Game_Control.winner == 0 && gameScript.players[Game_Control.turn]  == 2  && isThrow == false  )
@@ -43,7 +42,7 @@ public class Cpu_Control : MonoBehaviour {
 				isThrow = true;
 			}
 			else
-				counter += 1 * Time.deltaTime;
+				counter += Time.deltaTime;
 		}
 		
 		// Selection uses the same counter as throwing, so the select delay counts from the last
@@ -55,12 +54,12 @@ public class Cpu_Control : MonoBehaviour {
 				isSelect = true;
 			}
 			else
-				counter += 1 * Time.deltaTime;
+				counter += Time.deltaTime;
 		}
 		
 		// When b is set on turn 3, this forces a throw and clicks p3pieces[piece], bypassing both
 		// delays.
-		if(X== b && Game_Control.turn==3)
+		if(b && Game_Control.turn==3)
 		{
 			print("b is true");
 			b=false;
@@ -159,8 +158,7 @@ public class Cpu_Control : MonoBehaviour {
 		
 		int sField = 0 ;
 		
-		Token_Move pScript = null;
-		pScript = a.GetComponent<Token_Move>();
+		Token_Move pScript = a.GetComponent<Token_Move>();
 		pMode = pScript.pMode;
 		
 		if( pMode == 0 && Game_Control.diceNo==6 ){

@@ -1,7 +1,4 @@
 using UnityEngine;
-using UnityScript.Lang;
-using System;
-using System.Runtime.CompilerServices;
 
 [System.Serializable]
  public class Game_Control : MonoBehaviour {
@@ -132,8 +129,7 @@ using System.Runtime.CompilerServices;
 		cpuScript.isThrow = false;
 		cpuScript.isSelect = false;
 		
-		GameObject myChoices = null;
-		myChoices = GameObject.Find("setup");
+		GameObject myChoices = GameObject.Find("setup");
 		// The setup object is destroyed after its values are copied in Awake.
 		UnityEngine.Object.Destroy(myChoices);
 	}
@@ -231,9 +227,6 @@ using System.Runtime.CompilerServices;
 			// Base fields are numbered 1 to 4, so p1base and p3base need index 4; pieces are
 			// stored from 0.
 			for( i=1; i <= 4; i++ ){
-				pos = new Vector3();
-				neww = null;
-				
 				pos = GameObject.Find( p1base[ i ] ).transform.position;
 				neww = (GameObject) Instantiate( p1o , pos , Quaternion.Euler( 270 , 0 , 0 ) );
 				
@@ -289,8 +282,7 @@ using System.Runtime.CompilerServices;
 		// Steps through players cyclically, wrapping after 4. For example, turn 3 tries 4, then 1.
 		// The turn is given only to a seat set to 1 or 2.
 		for( int loop = 1; loop < 5; loop++ ){
-			i = turn;
-			i = i + loop ;
+			i = turn + loop;
 			if( i > 4 )
 				i = i - 4;
 			if( players[i]==1 || players[i]==2 ){
@@ -384,11 +376,8 @@ using System.Runtime.CompilerServices;
 	
 	public void CheckForWinner()
 	{
-		bool l =true;
 		int p1pieces = 0;
-		int p2pieces = 0;
 		int p3pieces = 0;
-		int p4pieces = 0;
 		int finalPosition =0;
 		int final =0;
 		
@@ -406,7 +395,7 @@ using System.Runtime.CompilerServices;
 		if( p1pieces == 4 ){
 			
 			
-			if(Showadd==l){
+			if(Showadd){
 				Showadd= false;
 			}
 			winner = 1;
@@ -423,7 +412,7 @@ using System.Runtime.CompilerServices;
 					p3pieces++;
 			}
 			if( p3pieces == 4 ){
-				if(Showadd==l){
+				if(Showadd){
 				Showadd=false;
 				}
 				winner = 3;

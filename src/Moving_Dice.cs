@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using System.Runtime.CompilerServices;
 
 [Serializable]
  public class Moving_Dice : MonoBehaviour
@@ -38,7 +36,6 @@ using System.Runtime.CompilerServices;
 	
 	public void Update()
 	{
-		bool x = true;
 		if(Game_Control.turn == 1){
 			RPlayer.SetActive(true);
 			RPlayer1.SetActive(false);
@@ -64,7 +61,7 @@ using System.Runtime.CompilerServices;
 		
 		// The die spins at 10 counter units per second until counter reaches 10, about one second,
 		// then it settles.
-		if( count == x )
+		if( count )
 		{	
 			counter += 10.0f * Time.deltaTime;
 			transform.Rotate(1000*Time.deltaTime, 1200*Time.deltaTime, 1100*Time.deltaTime);
