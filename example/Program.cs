@@ -105,7 +105,7 @@ public static class Example {
 	}
 	
 	static string Tokens( GameObject[] pieces ){
-		return string.Join( " ", pieces.Select( p => p.GetComponent<Token_Move>() ).Select( t => t.pMode == 0 ? "base" : t.FieldAt( t.road ).ToString() ) );
+		return string.Join( " ", pieces.Select( p => p.GetComponent<Token_Move>() ).Select( t => t.pMode == (int)PieceMode.@base ? "base" : t.FieldAt( t.road ).ToString() ) );
 	}
 	
 	// Runs frames until a person must act, a seat has won, or two minutes of game time have passed.
@@ -119,7 +119,7 @@ public static class Example {
 			if( level == 2 )
 				Build();
 			Game_Control gc = GameObject.Find( "game" ).GetComponent<Game_Control>();
-			if( Game_Control.winner != 0 || gc.players[ Game_Control.turn ] == 1 && !GameObject.Find( "dice" ).GetComponent<Moving_Dice>().count && !Engine.busy )
+			if( Game_Control.winner != 0 || gc.players[ Game_Control.turn ] == (int)Player.human && !GameObject.Find( "dice" ).GetComponent<Moving_Dice>().count && !Engine.busy )
 				break;
 		}
 		Game_Control g = GameObject.Find( "game" ).GetComponent<Game_Control>();

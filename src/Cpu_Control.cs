@@ -32,9 +32,9 @@ public class Cpu_Control : MonoBehaviour {
 	
 	public void Update(){
 		
-		// Throws for a computer side (players entry 2) only in mode 4 with no winner, after
-		// counter passes throwDelay; isThrow blocks a second throw.
-		if (Game_Control.gameMode == 4 && Game_Control.winner == 0 && gameScript.players[Game_Control.turn]  == 2  && isThrow == false  )
+		// Throws for a computer side only in dice mode with no winner, after counter passes
+		// throwDelay; isThrow blocks a second throw.
+		if (Game_Control.gameMode == (int)Mode.dice && Game_Control.winner == 0 && gameScript.players[Game_Control.turn]  == (int)Player.cpu  && isThrow == false  )
 		{
 			if( counter >= throwDelay )			{
 				counter = 0;
@@ -47,7 +47,7 @@ public class Cpu_Control : MonoBehaviour {
 		
 		// Selection uses the same counter as throwing, so the select delay counts from the last
 		// reset.
-		if( Game_Control.gameMode  == 3 && gameScript.players[Game_Control.turn]==2  && isSelect == false  ){
+		if( Game_Control.gameMode  == (int)Mode.select && gameScript.players[Game_Control.turn]==(int)Player.cpu  && isSelect == false  ){
 			if( counter >= selectDelay ){
 				counter = 0;
 				SelectPiece();
@@ -90,7 +90,7 @@ public class Cpu_Control : MonoBehaviour {
 		
 		if(i==1 )
 		{
-			if( gameScript.players[1]==2)
+			if( gameScript.players[1]==(int)Player.cpu)
 			{
 				print ("PP11");
 				for( i= 0; i < 4; i++ )
@@ -115,7 +115,7 @@ public class Cpu_Control : MonoBehaviour {
 		
 		if( i==3)
 		{
-			if( gameScript.players[3]==2){
+			if( gameScript.players[3]==(int)Player.cpu){
 				print ("PP33");
 				for( i= 0; i < 4; i++ )
 					scores[i] = GetPieceScore(gameScript.p3pieces[i]);
@@ -161,7 +161,7 @@ public class Cpu_Control : MonoBehaviour {
 		Token_Move pScript = a.GetComponent<Token_Move>();
 		pMode = pScript.pMode;
 		
-		if( pMode == 0 && Game_Control.diceNo==6 ){
+		if( pMode == (int)PieceMode.@base && Game_Control.diceNo==6 ){
 			
 			sField = pScript.sField;
 			
@@ -172,11 +172,11 @@ public class Cpu_Control : MonoBehaviour {
 				return 0;
 			}
 		}
-		else if( pMode == 0 && Game_Control.diceNo != 6 ){
+		else if( pMode == (int)PieceMode.@base && Game_Control.diceNo != 6 ){
 			return 0;
 		}
 		
-		if( pMode == 1 ){
+		if( pMode == (int)PieceMode.ingame ){
 			canM = pScript.CanCPUMove();
 			if( canM )
 			{

@@ -4,8 +4,7 @@ using UnityEngine;
  public class Game_Control : MonoBehaviour {
 	
 	/// <summary>
-	/// Indexed by player number 1 to 4; 1 means human and 2 computer, going by the checks in
-	/// Cpu_Control and Moving_Dice.
+	/// Indexed by player number 1 to 4, each a Player value.
 	/// </summary>
 	public int[] players= {0,0,0,0,0};
 	public GameObject p1o;
@@ -125,7 +124,7 @@ using UnityEngine;
 		//check if 6 is thrown or no pieces are not in game
 		CheckThrowNo(turn);
 		
-		gameMode = 4;
+		gameMode = (int)Mode.dice;
 		cpuScript.isThrow = false;
 		cpuScript.isSelect = false;
 		
@@ -222,7 +221,7 @@ using UnityEngine;
 		GameObject neww;
 		
 		
-		if( (players[1]==1 || players[1]==2) ){
+		if( (players[1]==(int)Player.human || players[1]==(int)Player.cpu) ){
 			p1pieces = new GameObject[4]; 
 			// Base fields are numbered 1 to 4, so p1base and p3base need index 4; pieces are
 			// stored from 0.
@@ -238,7 +237,7 @@ using UnityEngine;
 			}
 		}
 		
-		if( (players[3]==1 || players[3]==2) ){
+		if( (players[3]==(int)Player.human || players[3]==(int)Player.cpu) ){
 			p3pieces = new GameObject[4];
 			for( i=1; i <= 4; i++ ){
 				
@@ -260,7 +259,7 @@ using UnityEngine;
 		if(diceNo == 6)
 		{
 			print("yes");
-			gameMode = 4;
+			gameMode = (int)Mode.dice;
 			cpuScript.isThrow = false;
 			cpuScript.isSelect = false;
 			throwNo=1;
@@ -269,7 +268,7 @@ using UnityEngine;
 		else{
 		
 			ChangePlayer();
-			gameMode = 4;
+			gameMode = (int)Mode.dice;
 			cpuScript.isThrow = false;
 			cpuScript.isSelect = false;
 		}
@@ -280,19 +279,19 @@ using UnityEngine;
 		int i=0;
 				
 		// Steps through players cyclically, wrapping after 4. For example, turn 3 tries 4, then 1.
-		// The turn is given only to a seat set to 1 or 2.
+		// The turn is given only to a seat held by a person or the computer.
 		for( int loop = 1; loop < 5; loop++ ){
 			i = turn + loop;
 			if( i > 4 )
 				i = i - 4;
-			if( players[i]==1 || players[i]==2 ){
+			if( players[i]==(int)Player.human || players[i]==(int)Player.cpu ){
 				turn = i;
 				CheckThrowNo(i);
 				break;
 			}
 		}
 		
-		gameMode = 4;
+		gameMode = (int)Mode.dice;
 		cpuScript.isThrow = false;
 		cpuScript.isSelect = false;
 			
@@ -312,7 +311,7 @@ using UnityEngine;
 		
 		foreach(GameObject c in cpieces){
 			int mode = c.GetComponent<Token_Move>().pMode ;
-			if( mode == 1 )
+			if( mode == (int)PieceMode.ingame )
 			count++;
 		}
 		

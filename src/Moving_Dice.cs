@@ -78,8 +78,8 @@ using UnityEngine;
 	
 	public void OnMouseUp()
 	{
-		// A click throws only for a human player in mode 4 and never during a spin.
-		if(Game_Control.gameMode == 4 && gameScript.players[Game_Control.turn]== 1 && count == false){
+		// A click throws only for a human player in dice mode and never during a spin.
+		if(Game_Control.gameMode == (int)Mode.dice && gameScript.players[Game_Control.turn]== (int)Player.human && count == false){
 			// The upper bound is exclusive, so the roll is 1 to 6.
 			drop = UnityEngine.Random.Range( 1, 7 );
 			count = true;
@@ -97,7 +97,7 @@ using UnityEngine;
 	
 	public void resetDiceMode()
 	{
-		Game_Control.gameMode = 4;
+		Game_Control.gameMode = (int)Mode.dice;
 	}
 	
 	public void SetDice()
@@ -133,8 +133,8 @@ using UnityEngine;
 		
 		print("cm "+ check);
 		if( check == true ){
-			// With a legal move, mode 3 waits for a token choice.
-			Game_Control.gameMode = 3;
+			// With a legal move, select mode waits for a token choice.
+			Game_Control.gameMode = (int)Mode.select;
 			cpuScript.isSelect = false;
 			
 		}

@@ -30,7 +30,7 @@ public class JobTests {
 	Token_Move P3( int i ){ return game.p3pieces[i].GetComponent<Token_Move>(); }
 	
 	static void Place( Token_Move t, int seat, int road ){
-		t.pMode = 1;
+		t.pMode = (int)PieceMode.ingame;
 		t.road = road;
 		Game_Control.f[ t.FieldAt( road ) ] = seat;
 	}
@@ -44,7 +44,7 @@ public class JobTests {
 		Begin();
 		Assert.False( AudioListener.pause );
 		Assert.False( game.Win_Dialog1.activeSelf || game.lose_Dialog1.activeSelf || game.allParticle.activeSelf );
-		Assert.Equal( new[] { 0, 1, 0, 1, 0 }, game.players );
+		Assert.Equal( new[] { 0, (int)Player.human, 0, (int)Player.human, 0 }, game.players );
 		Assert.Equal( new int[57], Game_Control.f );
 		Assert.Equal( 4, GameObject.FindGameObjectsWithTag( "P1" ).Length );
 		Assert.Equal( 4, GameObject.FindGameObjectsWithTag( "P3" ).Length );
@@ -52,13 +52,13 @@ public class JobTests {
 		Assert.Equal( 2, P3( 1 ).baseField );
 		Assert.Equal( 1, Game_Control.turn );
 		Assert.Equal( 3, Game_Control.throwNo );
-		Assert.Equal( 4, Game_Control.gameMode );
+		Assert.Equal( (int)Mode.dice, Game_Control.gameMode );
 		Assert.Null( GameObject.Find( "setup" ) );
 		
 		PlayerPrefs.SetInt( "SOUND", 0 );
 		Begin( true );
 		Assert.True( AudioListener.pause );
-		Assert.Equal( 2, game.players[3] );
+		Assert.Equal( (int)Player.cpu, game.players[3] );
 	}
 	
 	[Fact]
@@ -71,12 +71,12 @@ public class JobTests {
 		Assert.False( dice.count );
 		Assert.InRange( Game_Control.diceNo, 1, 6 );
 		Assert.Equal( 2, Game_Control.throwNo );
-		Assert.Equal( Game_Control.diceNo == 6 ? 3 : 4, Game_Control.gameMode );
+		Assert.Equal( Game_Control.diceNo == 6 ? (int)Mode.select : (int)Mode.dice, Game_Control.gameMode );
 		
-		Game_Control.gameMode = 4;
+		Game_Control.gameMode = (int)Mode.dice;
 		Throw( 6 );
 		Assert.Equal( new Vector3( 0, 135, 0 ), dice.transform.eulerAngles );
-		Assert.Equal( 3, Game_Control.gameMode );
+		Assert.Equal( (int)Mode.select, Game_Control.gameMode );
 		dice.OnMouseUp();
 		Assert.False( dice.count );
 		
@@ -94,10 +94,10 @@ public class JobTests {
 		P1( 0 ).Click( 1 );
 		Assert.Equal( At( "1" ), P1( 0 ).transform.position );
 		Assert.Equal( 1, Game_Control.f[1] );
-		Assert.Equal( 1, P1( 0 ).pMode );
+		Assert.Equal( (int)PieceMode.ingame, P1( 0 ).pMode );
 		Assert.Equal( 1, Game_Control.turn );
 		Assert.Equal( 1, Game_Control.throwNo );
-		Assert.Equal( 4, Game_Control.gameMode );
+		Assert.Equal( (int)Mode.dice, Game_Control.gameMode );
 		
 		Throw( 3 );
 		P1( 0 ).Click( 1 );
@@ -128,17 +128,17 @@ public class JobTests {
 		Place( P1( 2 ), 1, 38 );
 		Assert.True( P1( 2 ).CanIMove( 5, 1 ) );
 		Assert.False( P1( 2 ).CanIMove( 6, 1 ) );
-		P1( 2 ).pMode = 2;
+		P1( 2 ).pMode = (int)PieceMode.pack;
 		Assert.False( P1( 2 ).CanIMove( 1, 1 ) );
 		
 		// Clicks outside select mode, for the other seat or off turn are ignored.
 		Throw( 3 );
 		P3( 0 ).Click( 1 );
 		P3( 0 ).Click( 3 );
-		Game_Control.gameMode = 4;
+		Game_Control.gameMode = (int)Mode.dice;
 		P1( 0 ).Click( 1 );
 		Assert.Equal( 0, P1( 0 ).road );
-		Assert.Equal( 0, P3( 0 ).pMode );
+		Assert.Equal( (int)PieceMode.@base, P3( 0 ).pMode );
 		
 		// Seat 3 goes from 52 on to 1, and into its final fields 25 to 28.
 		Game_Control.turn = 3;
@@ -152,7 +152,7 @@ public class JobTests {
 		Throw( 5 );
 		P3( 2 ).Click( 3 );
 		Assert.Equal( 3, Game_Control.f[27] );
-		Assert.Equal( 2, P3( 2 ).pMode );
+		Assert.Equal( (int)PieceMode.pack, P3( 2 ).pMode );
 		
 		// A take sends the other seat's token back to its base and clears it from f.
 		Game_Control.turn = 3;
@@ -162,7 +162,7 @@ public class JobTests {
 		P3( 3 ).Click( 3 );
 		Assert.Equal( 3, Game_Control.f[31] );
 		Assert.Equal( 0, Game_Control.f[29] );
-		Assert.Equal( 0, P1( 3 ).pMode );
+		Assert.Equal( (int)PieceMode.@base, P1( 3 ).pMode );
 		Assert.Equal( At( "p1base4" ), P1( 3 ).transform.position );
 	}
 	
@@ -177,7 +177,7 @@ public class JobTests {
 		Moving_Dice.drop = 6;
 		Frames( 2.2f );
 		Assert.Equal( 3, Game_Control.f[29] );
-		Assert.Equal( 1, game.p3pieces.Count( p => p.GetComponent<Token_Move>().pMode == 1 ) );
+		Assert.Equal( 1, game.p3pieces.Count( p => p.GetComponent<Token_Move>().pMode == (int)PieceMode.ingame ) );
 		
 		// A take beats a plain move further on when canEat is higher.
 		Begin( true );
@@ -188,7 +188,7 @@ public class JobTests {
 		Throw( 3 );
 		cpu.SelectPiece();
 		Assert.Equal( 3, P3( 1 ).road );
-		Assert.Equal( 0, P1( 0 ).pMode );
+		Assert.Equal( (int)PieceMode.@base, P1( 0 ).pMode );
 	}
 	
 	[Fact]
@@ -231,10 +231,10 @@ public class JobTests {
 		Assert.False( home.Win2.activeSelf );
 		Frames( 0.2f );
 		Assert.False( P1( 0 ).gameObject.activeSelf );
-		Game_Control.gameMode = 3;
+		Game_Control.gameMode = (int)Mode.select;
 		Frames( 3 );
 		Assert.False( home.ob.activeSelf );
-		Assert.Equal( 4, Game_Control.gameMode );
+		Assert.Equal( (int)Mode.dice, Game_Control.gameMode );
 	}
 	
 	[Fact]
