@@ -147,7 +147,7 @@ public class Cpu_Control : MonoBehaviour {
 	/// f[sField] is already held by the current turn. A board token scores 100, plus canEat,
 	/// inHouse and road times roadValue.
 	/// </summary>
-	public int GetPieceScore( GameObject a ){
+	public int GetPieceScore( GameObject token ){
 		int score = 0;
 		int pMode = 0;
 		bool canM = false;
@@ -158,7 +158,7 @@ public class Cpu_Control : MonoBehaviour {
 		
 		int sField = 0 ;
 		
-		Token_Move pScript = a.GetComponent<Token_Move>();
+		Token_Move pScript = token.GetComponent<Token_Move>();
 		pMode = pScript.pMode;
 		
 		if( pMode == (int)PieceMode.@base && Game_Control.diceNo==6 ){

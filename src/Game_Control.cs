@@ -297,14 +297,14 @@ using UnityEngine;
 			
 	}
 	
-	public void CheckThrowNo( int a ){
+	public void CheckThrowNo( int player ){
 		int	count = 0;
 		string p="";
 		GameObject[] cpieces =null ;
 		
-		if( a == 1 )
+		if( player == 1 )
 			p = "P1";
-		else if( a == 3 )
+		else if( player == 3 )
 			p = "P3";
 		
 		cpieces = GameObject.FindGameObjectsWithTag( p );
@@ -375,8 +375,8 @@ using UnityEngine;
 	
 	public void CheckForWinner()
 	{
-		int p1pieces = 0;
-		int p3pieces = 0;
+		int p1finished = 0;
+		int p3finished = 0;
 		int finalPosition =0;
 		int final =0;
 		
@@ -389,9 +389,9 @@ using UnityEngine;
 		for( int i= 0; i < 4; i++ ){
 			final = finalPosition + i;
 			if( f[final] == 1 )
-				p1pieces++;
+				p1finished++;
 		}
-		if( p1pieces == 4 ){
+		if( p1finished == 4 ){
 			
 			
 			if(Showadd){
@@ -408,9 +408,9 @@ using UnityEngine;
 			for( int i= 0; i < 4; i++ ){
 				final = finalPosition + i;
 				if( f[final] == 3 )
-					p3pieces++;
+					p3finished++;
 			}
-			if( p3pieces == 4 ){
+			if( p3finished == 4 ){
 				if(Showadd){
 				Showadd=false;
 				}
