@@ -158,20 +158,20 @@ using UnityEngine;
 		int p=0;
 		GameObject[] cpieces = null;
 
-		int playerType = Game_Control.turn;
-		if( playerType == 1 ){
+		int player = Game_Control.turn;
+		if( player == 1 ){
 			cpieces = GameObject.FindGameObjectsWithTag("P1");
 			p = 1;
 		}
-		else if( playerType == 2 ){
+		else if( player == 2 ){
 			cpieces = GameObject.FindGameObjectsWithTag("P2");
 			p = 2;
 		}
-		else if( playerType == 3 ){
+		else if( player == 3 ){
 			cpieces = GameObject.FindGameObjectsWithTag("P3");
 			p = 3;
 		}
-		else if( playerType == 4 ){
+		else if( player == 4 ){
 			cpieces = GameObject.FindGameObjectsWithTag("P4");
 			p = 4;
 		}
