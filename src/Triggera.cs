@@ -79,16 +79,14 @@ public class Triggera : MonoBehaviour
         {
             this.ob.SetActive(true);
             // For P1 the piece hides after 0.2 s, but the banner and dice reset wait 3 s.
-            Invoke("deActivate", 0.2f);
-            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 0.2f, this.obj));
+            this.HideLater(0.2f);
             Invoke("de", 3f);
             Triggera.P1Pass++;
             print("MOved");
         }
         if (otherObj.tag == "P2")
         {
-            Invoke("deActivate", 3f);
-            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 3f, this.obj));
+            this.HideLater(3f);
             Triggera.P2Pass++;
             this.ob.SetActive(false);
             if (Triggera.P2Pass >= 4)
@@ -99,15 +97,13 @@ public class Triggera : MonoBehaviour
         if (otherObj.tag == "P3")
         {
             this.ob.SetActive(true);
-			Invoke("deActivate", 3f);
-            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 3f, this.obj));
+            this.HideLater(3f);
             Invoke("de", 3f);
             Triggera.P3Pass++;
         }
         if (otherObj.tag == "P4")
         {
-            Invoke("deActivate", 3f);
-            this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + 3f, this.obj));
+            this.HideLater(3f);
             Triggera.P4Pass++;
             this.ob.SetActive(false);
             if (Triggera.P4Pass >= 4)
@@ -115,6 +111,13 @@ public class Triggera : MonoBehaviour
                 print("p4 win");
             }
         }
+    }
+    
+    // Hides the entering piece after delay, through deActivate.
+    private void HideLater(float delay)
+    {
+        Invoke("deActivate", delay);
+        this.arriving.Add(new KeyValuePair<float, GameObject>(Time.time + delay, this.obj));
     }
     
     /// <summary>
